@@ -1,0 +1,144 @@
+using System;
+using System.Drawing;
+using System.ComponentModel;
+using System.Windows.Forms;
+using System.Data;
+using CrystalDecisions.CrystalReports.Engine; 
+using CrystalDecisions.Windows.Forms;
+using CrystalDecisions.Shared;
+using System.Data.SqlClient;
+using System.Configuration;
+
+namespace Advocate
+{
+	/// <summary>
+	/// Lists the discovery items of the case in GeneralVariables.Globe.CaseNO, with the case style
+	/// and the firm's address.
+	/// </summary>
+	public class FrmCaseDiscoverRpt : System.Windows.Forms.Form
+	{
+        private CrystalDecisions.CrystalReports.Engine.Database crDatabase;
+        private CrystalDecisions.CrystalReports.Engine.Tables crTables;
+        private CrystalDecisions.CrystalReports.Engine.Table crTable;
+        private CrystalDecisions.Shared.TableLogOnInfo crTableLogOnInfo;
+        private CrystalDecisions.Windows.Forms.CrystalReportViewer crystalReportViewer1;
+		private CrystalDecisions.Shared.ConnectionInfo crConnectionInfo =new CrystalDecisions.Shared.ConnectionInfo();
+		private String strCon;
+		private string caseno;
+		private System.ComponentModel.Container components = null;
+
+        private SqlConnection con = new SqlConnection();
+		private CaseDiscover cr= new CaseDiscover(); 
+
+		public FrmCaseDiscoverRpt()
+		{
+
+			InitializeComponent();
+		}
+
+		/// <summary>
+		/// Clean up any resources being used.
+		/// </summary>
+		protected override void Dispose( bool disposing )
+		{
+			if( disposing )
+			{
+				if (components != null) 
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose( disposing );
+		}
+
+
+		private void InitializeComponent()
+		{
+			this.crystalReportViewer1 = new CrystalDecisions.Windows.Forms.CrystalReportViewer();
+			this.SuspendLayout();
+			// 
+			// crystalReportViewer1
+			// 
+			this.crystalReportViewer1.ActiveViewIndex = -1;
+			this.crystalReportViewer1.Location = new System.Drawing.Point(2, 2);
+			this.crystalReportViewer1.Name = "crystalReportViewer1";
+			this.crystalReportViewer1.ReportSource = null;
+			this.crystalReportViewer1.Size = new System.Drawing.Size(800, 580);
+			this.crystalReportViewer1.TabIndex = 0;
+			// 
+			// FrmCaseDiscoverRpt
+			// 
+			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+			this.ClientSize = new System.Drawing.Size(804, 585);
+			this.Controls.Add(this.crystalReportViewer1);
+			this.Name = "FrmCaseDiscoverRpt";
+			this.Text = "Case Discovery Report";
+			this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
+			this.Load += new System.EventHandler(this.FrmCaseDiscoverRpt_Load);
+			this.ResumeLayout(false);
+
+		}
+
+
+
+		/// <summary>
+		/// Here the connection is opened only after the empty-case check and the table logon setup,
+		/// unlike the billing and details forms.
+		/// </summary>
+		private void FrmCaseDiscoverRpt_Load(object sender, System.EventArgs e)
+		{
+			crystalReportViewer1.Width=this.Width;
+			crystalReportViewer1.Height=this.Height;
+			if(GeneralVariables.Globe.CaseNO=="")return;
+			caseno=GeneralVariables.Globe.CaseNO;
+			try
+			{
+				crConnectionInfo.ServerName=System.Configuration.ConfigurationSettings.AppSettings["DataSource"];
+				crConnectionInfo.DatabaseName=System.Configuration.ConfigurationSettings.AppSettings["DataBase"];
+				crConnectionInfo.UserID=System.Configuration.ConfigurationSettings.AppSettings["UserID"]; 
+				crConnectionInfo.Password=System.Configuration.ConfigurationSettings.AppSettings["Password"]; 
+
+				crDatabase = cr.Database;
+				crTables = crDatabase.Tables;
+
+				for (int i = 0; i < crTables.Count; i++)
+				{
+					crTable=crTables[i];
+					crTableLogOnInfo=crTable.LogOnInfo;
+					crTableLogOnInfo.ConnectionInfo=crConnectionInfo; 
+					crTable.ApplyLogOnInfo(crTableLogOnInfo);
+					// Keeps the table name after the last dot. For example,
+					// "Old.dbo.DiscoverySetup" becomes "Advocate.dbo.DiscoverySetup".
+					crTable.Location="Advocate.dbo."+crTable.Location.Substring( crTable.Location.LastIndexOf(".")+1);
+				}
+
+			}
+			catch(Exception)
+			{
+				// Reached when setting up any table throws. Tables handled before the failure keep
+				// their new logon and location.
+				cr.SetDatabaseLogon("sa","");
+			}
+
+			strCon="packet size=4096;integrated security=SSPI;persist security info=False;initial catalog=Advocate";
+			con= CommonFunctions.GeneralFunctions.GetConnection(strCon);
+			DataTable dt=new DataTable();
+
+			// One @caseno parameter binds both comparisons. Firm is joined on no column, so two
+			// Firm rows would double each discovery row.
+			string strSql ="select x.[Case Style],y.[Case No],y.[Discovery Type],y.[Discovery Details],z.OrganizationName,"+
+				"z.Address,z.City,z.State,z.PostalCode,z.Country "+
+				"from DiscoverySetup y,CauseSetup x,Firm z where x.[case no]=@caseno and y.[case no]=@caseno";
+			SqlDataAdapter da=new SqlDataAdapter(strSql,con);
+			// A null CaseNO passes the empty check and is bound as an empty string. AddWithValue
+			// sends a .NET string as nvarchar.
+			da.SelectCommand.Parameters.AddWithValue("@caseno", caseno ?? "");
+			da.Fill(dt);
+			cr.SetDataSource(dt);
+			crystalReportViewer1.RefreshReport();
+			crystalReportViewer1.ReportSource=cr;
+
+		}
+
+	}
+}
