@@ -40,12 +40,29 @@ public interface _ICalendarEvents
 }
 
 [System.Runtime.InteropServices.ComVisible(false)]
-[System.Runtime.InteropServices.TypeLibType(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
 public delegate void _ICalendarEvents_OnTabOrEnterClickedEventHandler();
 
 [System.Runtime.InteropServices.ComVisible(false)]
-[System.Runtime.InteropServices.TypeLibType(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
 public delegate void _ICalendarEvents_OnDateChangedEventHandler();
+
+/// <summary>
+/// The control's events as .NET events; the runtime connects them through the event provider.
+/// </summary>
+[System.Runtime.InteropServices.ComEventInterface(typeof(_ICalendarEvents), typeof(_ICalendarEvents_EventProvider))]
+[System.Runtime.InteropServices.TypeLibType(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
+[System.Runtime.InteropServices.ComVisible(false)]
+public interface _ICalendarEvents_Event
+{
+    event _ICalendarEvents_OnTabOrEnterClickedEventHandler OnTabOrEnterClicked;
+    event _ICalendarEvents_OnDateChangedEventHandler OnDateChanged;
+}
+
+[System.Runtime.InteropServices.ComImport]
+[System.Runtime.InteropServices.Guid("0A96729D-395D-11D3-A0E9-00C04F72F311")]
+[System.Runtime.InteropServices.CoClass(typeof(PjCalendarClass))]
+public interface PjCalendar : IPjCalendar, _ICalendarEvents_Event
+{
+}
 
 [System.Runtime.InteropServices.ComImport]
 [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
@@ -63,6 +80,10 @@ public class PjCalendarClass : IPjCalendar, PjCalendar, _ICalendarEvents_Event
     [System.Runtime.InteropServices.DispId(0x7)]
     [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.InternalCall)]
     public virtual extern void SetFocusOnCal();
+
+    public virtual extern event _ICalendarEvents_OnTabOrEnterClickedEventHandler OnTabOrEnterClicked;
+
+    public virtual extern event _ICalendarEvents_OnDateChangedEventHandler OnDateChanged;
 }
 
 /// <summary>
