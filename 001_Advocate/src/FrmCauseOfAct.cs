@@ -366,6 +366,9 @@ namespace Advocate
         static void Main()
         {
             Application.Run(new FrmCauseOfAct());
+            // Close hands over to the case setup form, which runs on once this form is gone.
+            if (Application.OpenForms.Count > 0)
+                Application.Run(Application.OpenForms[0]);
         }
 
         /// <summary>
