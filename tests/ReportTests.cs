@@ -18,11 +18,13 @@ public class ReportTests
                    $"insert into DocumentSetup ([Case No], [Document Details]) values ({row})");
     }
 
-    /// <summary>Opens a report the way Print does: through the report selection's button.</summary>
+    /// <summary>Opens a report as a user does: Print on the cause-of-action screen, then the report's button.</summary>
     static Form OpenReport(string button)
     {
-        var selection = new FrmReportSelection();
-        selection.Show();
+        var screen = new FrmCauseOfAct();
+        Ui.Answering(screen.Show);
+        Ui.Get<Button>(screen, "btnPrint").PerformClick();
+        var selection = Application.OpenForms.OfType<FrmReportSelection>().Last();
         Assert.Empty(Ui.Answering(Ui.Get<Button>(selection, button).PerformClick));
         return Application.OpenForms.Cast<Form>().Last();
     }
