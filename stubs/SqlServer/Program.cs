@@ -145,12 +145,7 @@ class Session(NetworkStream stream, string folder, string schema)
 
         var reply = new Tokens();
         reply.EnvChange(1, catalog);
-        reply.WriteByte(0xE3);
-        reply.U16(3 + Collation.Length);
-        reply.WriteByte(7);
-        reply.WriteByte((byte)Collation.Length);
-        reply.Write(Collation);
-        reply.WriteByte(0);
+        reply.EnvChange(7, (byte)Collation.Length, Collation);
         reply.EnvChange(4, packetSize.ToString(CultureInfo.InvariantCulture));
         var ack = new Tokens();
         ack.WriteByte(1);
@@ -345,12 +340,16 @@ class Tokens : MemoryStream
     }
 
     /// <summary>ENVCHANGE with a new text value and an empty old one.</summary>
-    public void EnvChange(byte type, string value)
+    public void EnvChange(byte type, string value) => EnvChange(type, (byte)value.Length, Encoding.Unicode.GetBytes(value));
+
+    /// <summary>ENVCHANGE with a new value, led by its length (in characters for text), and an empty old one.</summary>
+    public void EnvChange(byte type, byte length, byte[] value)
     {
         WriteByte(0xE3);
-        U16(3 + value.Length * 2);
+        U16(3 + value.Length);
         WriteByte(type);
-        BVarChar(value);
+        WriteByte(length);
+        Write(value);
         WriteByte(0);
     }
 
