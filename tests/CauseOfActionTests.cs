@@ -1,5 +1,8 @@
+using System;
 using System.Data;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Advocate;
 using Advocate.GeneralVariables;
@@ -42,24 +45,37 @@ public class CauseOfActionTests
     }
 
     [Fact]
-    public void ScreenWithNoCaseSaysSo()
+    public void ScreenWithNoCaseSaysSoAndSavesNothing()
     {
-        Assert.Equal(new[] { "There is No valid Case !" }, Ui.Answering(new FrmCauseOfAct().Show));
+        var form = new FrmCauseOfAct();
+        Assert.Equal(new[] { "There is No valid Case !" }, Ui.Answering(form.Show));
+        Assert.Equal(new[] { "There is No valid Case !" }, Ui.Answering(Ui.Get<Button>(form, "btnUpdate").PerformClick));
+        Assert.Empty(Ui.Sql("select * from CauseSetup").Rows);
+
+        Ui.Sql("alter table casestatus rename to casestatus_old");
+        try { Assert.Contains("casestatus", Assert.Single(Ui.Answering(new FrmCauseOfAct().Show))); }
+        finally { Ui.Sql("alter table casestatus_old rename to casestatus"); }
     }
 
     [Fact]
     public void UpdateSavesTheCauseSetupAndSetsTheCase()
     {
         var form = OpenWithCase();
+        Assert.Equal(new[] { "Updated!" }, Ui.Answering(Ui.Get<Button>(form, "btnUpdate").PerformClick));
         Ui.Get<RadioButton>(form, "radDefen").Checked = true;
         Ui.Get<CheckBox>(form, "chkMember").Checked = true;
         Ui.Get<TextBox>(form, "txtParty").Text = "O'Neil";
+        Ui.Get<DateTimePicker>(form, "dtp1").Value = new DateTime(2026, 3, 4);
 
-        Assert.Equal(new[] { "Updated!" }, Ui.Answering(Ui.Get<Button>(form, "btnUpdate").PerformClick));
+        CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
+        try { Assert.Equal(new[] { "Updated!" }, Ui.Answering(Ui.Get<Button>(form, "btnUpdate").PerformClick)); }
+        finally { Thread.CurrentThread.CurrentCulture = culture; }
 
         DataRow saved = Ui.Sql("select * from CauseSetup").Rows.Cast<DataRow>().Single();
         Assert.Equal(new object[] { 2, "C-2", "Open", "M-2", "Smith  Vs  Jones", "Family Law", "Divorce", "Defendant", true, true, "O'Neil" },
             saved.ItemArray.Where((value, i) => i != 3 && i != 8));
+        Assert.Equal(new DateTime(2026, 3, 4), Convert.ToDateTime(saved[3], CultureInfo.InvariantCulture));
         Assert.Equal("C-2", Globe.CaseNO);
         Assert.Equal("Smith  Vs  Jones", Globe.CaseStyle);
         Assert.True(Ui.Get<Button>(form, "btnClose").Enabled);

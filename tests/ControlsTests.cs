@@ -58,6 +58,8 @@ public class ControlsTests
         var provider = new _ICalendarEvents_EventProvider(control);
         int first = 0, second = 0;
         _ICalendarEvents_OnDateChangedEventHandler firstHandler = () => first++;
+        provider.remove_OnDateChanged(firstHandler);
+        provider.remove_OnTabOrEnterClicked(() => { });
         provider.add_OnDateChanged(firstHandler);
         provider.add_OnDateChanged(() => second++);
 

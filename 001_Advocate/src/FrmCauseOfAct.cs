@@ -406,7 +406,7 @@ namespace Advocate
 
         /// <summary>
         /// Fills the lookup combos, then prefills the fields from the highest Id in NewCaseWizard;
-        /// any error leaves the form partly filled with no message.
+        /// any error is shown and leaves the form partly filled.
         /// </summary>
         private void FrmCauseOfAct_Load(object sender, EventArgs e)
         {
@@ -472,9 +472,13 @@ namespace Advocate
                 // setup.
                 btnClose.Enabled = false;
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
-
+                MessageBox.Show(ex.Message, "LorsaZa");
+            }
+            finally
+            {
+                con1.Close();
             }
         }
 
@@ -520,6 +524,11 @@ namespace Advocate
 
         private void btnUpdate_Click_1(object sender, EventArgs e)
         {
+            if (Id == null)
+            {
+                MessageBox.Show("There is No valid Case !", "LorsaZa");
+                return;
+            }
             // Case number and style go to the shared globals before saving, for the forms opened
             // afterwards.
             GeneralVariables.Globe.CaseNO = txtCase.Text;
@@ -545,8 +554,12 @@ namespace Advocate
             else
                 c = 0;
             // With no column list, these values must follow the column order of CauseSetup; the
-            // dates go in as DateTime text in the current culture.
-            string query = "Insert into CauseSetup values(" + Id + ",'" + SqlText(txtCase.Text) + "','" + SqlText(cmbCaseStat.Text) + "','" + dtp1.Value + "','" + SqlText(txtMatter.Text) + "','" + SqlText(txtRemark.Text) + "','" + SqlText(cmbArea.Text) + "','" + SqlText(cmbCause.Text) + "','" + dtp2.Value + "','" + bit1 + "','" + b + "','" + c + "','" + SqlText(txtParty.Text) + "')";
+            // dates go in as ISO 8601 text, which the server reads the same in every language.
+            string query = "Insert into CauseSetup values(" + Id + ",'" + SqlText(txtCase.Text) + "','" + SqlText(cmbCaseStat.Text) + "','" + dtp1.Value.ToString("s") + "','" + SqlText(txtMatter.Text) + "','" + SqlText(txtRemark.Text) + "','" + SqlText(cmbArea.Text) + "','" + SqlText(cmbCause.Text) + "','" + dtp2.Value.ToString("s") + "','" + bit1 + "','" + b + "','" + c + "','" + SqlText(txtParty.Text) + "')";
+            // A case keeps one setup: saving again replaces the row saved before.
+            SqlCommand delete = new SqlCommand("delete from CauseSetup where Id=@Id", con);
+            delete.Parameters.AddWithValue("@Id", Id);
+            delete.ExecuteNonQuery();
             GeneralFunctions.ExecuteQry(query, con);
             MessageBox.Show("Updated!");
             btnClose.Enabled = true;

@@ -46,7 +46,8 @@ namespace ZalleVio
             try
             {
                 int index = 0;
-                int count = m_aEventSinkHelpers.Count;
+                // The list is null before the first add and after the last remove.
+                int count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 
                 while (index < count)
                 {
@@ -110,7 +111,7 @@ namespace ZalleVio
             try
             {
                 int index = 0;
-                int count = m_aEventSinkHelpers.Count;
+                int count = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 
                 while (index < count)
                 {

@@ -25,6 +25,8 @@ namespace System.Data.OleDb
             Connection.ConnectionString = sql.ConnectionString;
             Connection.Open();
         }
+
+        public void Close() => Connection.Close();
     }
 
     public class OleDbCommand
