@@ -53,6 +53,9 @@ namespace Advocate
 				{
 					components.Dispose();
 				}
+				cr1.Dispose();
+				if (con != null)
+					con.Dispose();
 			}
 			base.Dispose( disposing );
 		}

@@ -50,6 +50,9 @@ namespace Advocate
 				{
 					components.Dispose();
 				}
+				cr1.Dispose();
+				if (con != null)
+					con.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -126,7 +129,7 @@ namespace Advocate
 			{
                 // Reached when setting up any table throws. Tables handled before the failure keep
                 // their new logon and location.
-                cr1.SetDatabaseLogon("sa", "");
+                cr1.SetDatabaseLogon(System.Configuration.ConfigurationSettings.AppSettings["UserID"], System.Configuration.ConfigurationSettings.AppSettings["Password"]);
 			}
 
 			// A null CaseNO passes the empty check above and is sent as an empty string.

@@ -48,6 +48,8 @@ namespace Advocate
 				{
 					components.Dispose();
 				}
+				cr.Dispose();
+				con.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -124,7 +126,7 @@ namespace Advocate
 				{
                     // Reached when setting up any table throws. Tables handled before the failure
                     // keep their new logon and location.
-                    cr.SetDatabaseLogon("sa", "");
+                    cr.SetDatabaseLogon(System.Configuration.ConfigurationSettings.AppSettings["UserID"], System.Configuration.ConfigurationSettings.AppSettings["Password"]);
 				}
 
 				string connString = "packet size=4096;integrated security=SSPI;persist security info=False;initial catalog=Advocate";

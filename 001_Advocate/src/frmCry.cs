@@ -47,6 +47,9 @@ namespace Advocate
                 {
                     components.Dispose();
                 }
+                cr.Dispose();
+                if (con != null)
+                    con.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -133,7 +136,7 @@ namespace Advocate
             catch (Exception ex)
             {
                 MessageBox.Show(ex.ToString());
-                cr.SetDatabaseLogon("sa", "");
+                cr.SetDatabaseLogon(System.Configuration.ConfigurationSettings.AppSettings["UserID"], System.Configuration.ConfigurationSettings.AppSettings["Password"]);
             }
             // This connection uses Windows integrated security, unlike the report logon, which
             // uses the user and password from the settings.

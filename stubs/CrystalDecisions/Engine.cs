@@ -7,7 +7,7 @@ using CrystalDecisions.Shared;
 
 namespace CrystalDecisions.CrystalReports.Engine
 {
-    public class ReportClass
+    public class ReportClass : System.ComponentModel.Component
     {
         internal DataTable DataSource;
 
