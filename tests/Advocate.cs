@@ -26,7 +26,7 @@ public sealed class AdvocateServer : IDisposable
         string users = data + ".users";
         File.WriteAllText(users, "LOCAL:" + Environment.UserName + ":" + Guid.NewGuid() + "\n");
         Environment.SetEnvironmentVariable("NTLM_USER_FILE", users);
-        var start = new ProcessStartInfo("dotnet", $"\"{root}/stubs/SqlServer/bin/{bin.Parent.Name}/net10.0/SqlServer.dll\" \"{data}\" \"{root}/001_Advocate/Advocate.sql\"")
+        var start = new ProcessStartInfo("dotnet", $"\"{root}/stubs/SqlServer/bin/{bin.Parent.Name}/net10.0/SqlServer.dll\" \"{data}\" \"{root}/Advocate/Advocate.sql\"")
         {
             UseShellExecute = false,
             RedirectStandardOutput = true,
