@@ -23,12 +23,10 @@ namespace ZalleVio
                 }
 
                 _ICalendarEvents_SinkHelper helper = new _ICalendarEvents_SinkHelper();
-                int cookie = 0;
                 // Every add gets its own sink and cookie, even for a handler that is already
                 // registered. Adding the same handler twice makes two sinks, and each remove drops
                 // only the first match.
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_OnTabOrEnterClickedDelegate = handler;
                 m_aEventSinkHelpers.Add(helper);
             }
@@ -92,9 +90,7 @@ namespace ZalleVio
                 }
 
                 _ICalendarEvents_SinkHelper helper = new _ICalendarEvents_SinkHelper();
-                int cookie = 0;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_OnDateChangedDelegate = handler;
                 m_aEventSinkHelpers.Add(helper);
             }
@@ -156,14 +152,10 @@ namespace ZalleVio
 
         private void Init()
         {
-            UCOMIConnectionPoint ppCP = null;
             // Interface ID of the event interface whose connection point is requested from the
             // container.
-            Guid iidEventsGuid = new Guid(new byte[] { (byte)0x85, (byte)0x1d, (byte)0xcc, (byte)0xc7, (byte)0x79, (byte)0xcb,
-                (byte)0x4d, (byte)0x48, (byte)0x9f, (byte)0x61, (byte)0x0a, (byte)0xe7, (byte)0x18, (byte)0x04, (byte)0xe3,
-                (byte)200 });
-            m_ConnectionPointContainer.FindConnectionPoint(ref iidEventsGuid, out ppCP);
-            m_ConnectionPoint = (UCOMIConnectionPoint) ppCP;
+            Guid iidEventsGuid = typeof(_ICalendarEvents).GUID;
+            m_ConnectionPointContainer.FindConnectionPoint(ref iidEventsGuid, out m_ConnectionPoint);
             m_aEventSinkHelpers = new ArrayList();
         }
 
