@@ -146,10 +146,10 @@ namespace Advocate
 				crystalReportViewer1.ReportSource = cr;
 
 			}
-			catch (Exception es)
+			catch (Exception ex)
 			{
 				// Shows the full exception text, including the stack trace, to the user.
-				System.Windows.Forms.MessageBox.Show(es.ToString());
+				System.Windows.Forms.MessageBox.Show(ex.ToString());
 			}
 		}
 	}

@@ -62,7 +62,7 @@ namespace Advocate
         private DateTimePicker dtp2;
         private string Id;
         private string tmpd;
-        private string bit1;
+        private string clientRole;
         private string radval, chkval;
         private CheckBox chkCounter;
         private CheckBox chkMember;
@@ -168,7 +168,7 @@ namespace Advocate
             this.btnAddCause.BackColor = System.Drawing.SystemColors.Control;
             this.btnAddCause.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("btnAddCause.BackgroundImage")));
             this.btnAddCause.Name = "btnAddCause";
-            this.btnAddCause.Click += new System.EventHandler(this.button2_Click);
+            this.btnAddCause.Click += new System.EventHandler(this.btnAddCause_Click);
             // 
             // btnAddArea
             // 
@@ -176,7 +176,7 @@ namespace Advocate
             this.btnAddArea.BackColor = System.Drawing.SystemColors.Control;
             this.btnAddArea.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("btnAddArea.BackgroundImage")));
             this.btnAddArea.Name = "btnAddArea";
-            this.btnAddArea.Click += new System.EventHandler(this.button1_Click);
+            this.btnAddArea.Click += new System.EventHandler(this.btnAddArea_Click);
             // 
             // label11
             // 
@@ -385,13 +385,13 @@ namespace Advocate
 
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnAddArea_Click(object sender, EventArgs e)
         {
             FrmAreaOfPractice o = new FrmAreaOfPractice();
             o.Show();
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void btnAddCause_Click(object sender, EventArgs e)
         {
             FrmCauseOfAction o = new FrmCauseOfAction();
             o.Show();
@@ -432,20 +432,19 @@ namespace Advocate
                 {
                     // Id is kept as text because it is pasted straight into the select here and
                     // the insert on save.
-                    int i = System.Convert.ToInt32(obj.ToString());
-                    Id=i.ToString();
+                    Id = System.Convert.ToInt32(obj.ToString()).ToString();
                 }
                 con1.ConnectionString = "Integrated Security=SSPI;Packet Size=4096;Tag with column collation when possible=False;Initial Catalog=Advocate;Use Procedure for Prepare=1;Auto Translate=True;Provider=SQLOLEDB.1;";
                 con1.Open();
-                string[] arr = new string[10];
+                string[] parties = new string[10];
                 string qry = "Select * from NewCaseWizard where Id=" + Id;
                 System.Data.OleDb.OleDbCommand cmd = new System.Data.OleDb.OleDbCommand(qry, con1);
                 System.Data.OleDb.OleDbDataReader dr1 = cmd.ExecuteReader();
                 // If several rows share this Id, the last one read fills the fields.
                 while (dr1.Read())
                 {
-                    arr[0] = dr1.GetValue(1).ToString();
-                    arr[1] = dr1.GetValue(2).ToString();
+                    parties[0] = dr1.GetValue(1).ToString();
+                    parties[1] = dr1.GetValue(2).ToString();
                     radval = dr1.GetValue(3).ToString();
                     chkval = dr1.GetValue(4).ToString();
                     cmbArea.Text = dr1.GetValue(5).ToString();
@@ -457,7 +456,7 @@ namespace Advocate
                 dr1.Close();
                 // Case style reads as "first  Vs  second", with two spaces each side; with no row
                 // read, both parts are null and only "  Vs  " remains.
-                txtRemark.Text = arr[0] + "  Vs  " + arr[1];
+                txtRemark.Text = parties[0] + "  Vs  " + parties[1];
                 if (radval == "Plaintiff ")
                     radPlain.Checked = true;
                 else if (radval == "Defendant")
@@ -487,22 +486,22 @@ namespace Advocate
             GeneralVariables.Globe.CaseNO = txtCase.Text;
             GeneralVariables.Globe.CaseStyle = txtRemark.Text;
             if (radPlain.Checked == true)
-                bit1 = "Plaintiff";
+                clientRole = "Plaintiff";
             if (radDefen.Checked == true)
-                bit1 = "Defendant";
+                clientRole = "Defendant";
             if (radNA.Checked == true)
-                bit1 = "N/A";
-            int b;
+                clientRole = "N/A";
+            int member;
             if (chkMember.Checked == true)
-                b = 1;
+                member = 1;
             else
-                b = 0;
-            int c;
+                member = 0;
+            int counter;
             if (chkCounter.Checked == true)
-                c = 1;
+                counter = 1;
             else
-                c = 0;
-            string query = "Insert into CauseSetup values(" + Id + ",'" + SqlText(txtCase.Text) + "','" + SqlText(cmbCaseStat.Text) + "','" + dtp1.Value + "','" + SqlText(txtMatter.Text) + "','" + SqlText(txtRemark.Text) + "','" + SqlText(cmbArea.Text) + "','" + SqlText(cmbCause.Text) + "','" + dtp2.Value + "','" + bit1 + "','" + b + "','" + c + "','" + SqlText(txtParty.Text) + "')";
+                counter = 0;
+            string query = "Insert into CauseSetup values(" + Id + ",'" + SqlText(txtCase.Text) + "','" + SqlText(cmbCaseStat.Text) + "','" + dtp1.Value + "','" + SqlText(txtMatter.Text) + "','" + SqlText(txtRemark.Text) + "','" + SqlText(cmbArea.Text) + "','" + SqlText(cmbCause.Text) + "','" + dtp2.Value + "','" + clientRole + "','" + member + "','" + counter + "','" + SqlText(txtParty.Text) + "')";
             GeneralFunctions.ExecuteQry(query, con);
             MessageBox.Show("Updated!");
             btnClose.Enabled = true;
@@ -534,28 +533,28 @@ namespace Advocate
             GeneralVariables.Globe.CaseNO = txtCase.Text;
             GeneralVariables.Globe.CaseStyle = txtRemark.Text;
 
-            // With no role button checked, bit1 keeps its previous value, and on the first save it
-            // is null and is written as an empty string.
+            // With no role button checked, clientRole keeps its previous value, and on the first
+            // save it is null and is written as an empty string.
             if (radPlain.Checked == true)
-                bit1 = "Plaintiff";
+                clientRole = "Plaintiff";
             if (radDefen.Checked == true)
-                bit1 = "Defendant";
+                clientRole = "Defendant";
             if (radNA.Checked == true)
-                bit1 = "N/A";
+                clientRole = "N/A";
             // Membership and counterclaim are stored as 1 or 0.
-            int b;
+            int member;
             if (chkMember.Checked == true)
-                b = 1;
+                member = 1;
             else
-                b = 0;
-            int c;
+                member = 0;
+            int counter;
             if (chkCounter.Checked == true)
-                c = 1;
+                counter = 1;
             else
-                c = 0;
+                counter = 0;
             // With no column list, these values must follow the column order of CauseSetup; the
             // dates go in as ISO 8601 text, which the server reads the same in every language.
-            string query = "Insert into CauseSetup values(" + Id + ",'" + SqlText(txtCase.Text) + "','" + SqlText(cmbCaseStat.Text) + "','" + dtp1.Value.ToString("s") + "','" + SqlText(txtMatter.Text) + "','" + SqlText(txtRemark.Text) + "','" + SqlText(cmbArea.Text) + "','" + SqlText(cmbCause.Text) + "','" + dtp2.Value.ToString("s") + "','" + bit1 + "','" + b + "','" + c + "','" + SqlText(txtParty.Text) + "')";
+            string query = "Insert into CauseSetup values(" + Id + ",'" + SqlText(txtCase.Text) + "','" + SqlText(cmbCaseStat.Text) + "','" + dtp1.Value.ToString("s") + "','" + SqlText(txtMatter.Text) + "','" + SqlText(txtRemark.Text) + "','" + SqlText(cmbArea.Text) + "','" + SqlText(cmbCause.Text) + "','" + dtp2.Value.ToString("s") + "','" + clientRole + "','" + member + "','" + counter + "','" + SqlText(txtParty.Text) + "')";
             // A case keeps one setup: saving again replaces the row saved before.
             SqlCommand delete = new SqlCommand("delete from CauseSetup where Id=@Id", con);
             delete.Parameters.AddWithValue("@Id", Id);
@@ -586,7 +585,7 @@ namespace Advocate
         private void button3_Click_1(object sender, EventArgs e)
         {
             System.Diagnostics.Process MyProc = new System.Diagnostics.Process();
-            string Path = Application.StartupPath.ToString();
+            string Path = Application.StartupPath;
             // The help file is looked for in the application's startup folder.
             MyProc.StartInfo.FileName = Path + "//Attorney.chm";
             MyProc.Start();

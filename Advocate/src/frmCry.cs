@@ -148,10 +148,10 @@ namespace Advocate
 
             // Only case number filters the rows, so the Firm columns come back on every contact
             // row of the case.
-            string sp = "select x.OrganizationName,x.Address,x.City,x.State,y.[case style],z.[Category],z.Title,z.[First Name],z.[Middle Name],z.[Last Name],z.[Home Phone],z.[Home Fax],z.[Home Street],z.[Home City],z.[Home St],z.[Home Zip],z.[Home Country],z.[Comp Address],z.[Comp street],z.[Comp City],z.[Comp St],z.[Comp Zip] from ContactsSetup z,Firm x,CauseSetup y where y.[case no]=@caseno and z.[Case No]=@caseno";
+            string strSql = "select x.OrganizationName,x.Address,x.City,x.State,y.[case style],z.[Category],z.Title,z.[First Name],z.[Middle Name],z.[Last Name],z.[Home Phone],z.[Home Fax],z.[Home Street],z.[Home City],z.[Home St],z.[Home Zip],z.[Home Country],z.[Comp Address],z.[Comp street],z.[Comp City],z.[Comp St],z.[Comp Zip] from ContactsSetup z,Firm x,CauseSetup y where y.[case no]=@caseno and z.[Case No]=@caseno";
             cr.SetDataSource(null);
             DataTable contacts = new DataTable();
-            using (SqlCommand cmd = new SqlCommand(sp, con))
+            using (SqlCommand cmd = new SqlCommand(strSql, con))
             {
                 // One parameter serves both @caseno references in the query.
                 cmd.Parameters.AddWithValue("@caseno", caseno);
